@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The rest of Game: the data the client holds while it runs and the helpers its sorts call.
+/// </summary>
+public partial class Game
+{
+    public static RuntimeData runtimeData = new RuntimeData();
+    public static bool tutorialMode;
+
+    // Unset until the first call of each sort, so that first call always sorts.
+    static SortType? _sortInventoryType;
+    static SortCardsFor? _sortInventoryPurpose;
+    static SortType? _sortGalleryType;
+    static SortType? _sortMerchandiseType;
+    static SortType? _sortMailContactType;
+
+    /// <summary>
+    /// Orders the list in place by the helper card's attack, hp, recover or level, highest first,
+    /// or by last login, most recent first; uid breaks ties. Any other type leaves the order as
+    /// it is.
+    /// </summary>
+    public static void SortFriends(List<Helper> friends, SortType type)
+    {
+        Func<Helper, IComparable> key;
+        switch (type)
+        {
+            case SortType.ATTACK: key = helper => helper.helperCard.attack; break;
+            case SortType.HP: key = helper => helper.helperCard.hp; break;
+            case SortType.RECOVER: key = helper => helper.helperCard.recover; break;
+            case SortType.LEVEL: key = helper => helper.helperCard.level; break;
+            case SortType.LAST_ONLINE: key = helper => helper.lastlogin; break;
+            default: return;
+        }
+        friends.Sort((x, y) =>
+        {
+            int order = key(y).CompareTo(key(x));
+            return order != 0 ? order : x.uid.CompareTo(y.uid);
+        });
+    }
+
+    /// <summary>
+    /// Orders user.guild.members: LAST_ONLINE by last login, most recent first; DONATE_COIN,
+    /// GUILD_EVENT_POINT and GUILD_WAR_COMPLETED by the member's figure, highest first; ATTRIBUTE by
+    /// card attribute, then monster id. uid breaks ties.
+    /// </summary>
+    public static void SortGuildMembers(SortType type)
+    {
+        Comparison<Helper> order;
+        switch (type)
+        {
+            case SortType.DONATE_COIN: order = (x, y) => y.guild.donateCoin.CompareTo(x.guild.donateCoin); break;
+            case SortType.GUILD_EVENT_POINT: order = (x, y) => y.guild.eventPoint.CompareTo(x.guild.eventPoint); break;
+            case SortType.GUILD_WAR_COMPLETED: order = (x, y) => y.guild.warCompleted.CompareTo(x.guild.warCompleted); break;
+            case SortType.ATTRIBUTE:
+                order = (x, y) => 2 * x.helperCard.attribute.CompareTo(y.helperCard.attribute) + x.helperCard.monsterId.CompareTo(y.helperCard.monsterId);
+                break;
+            default: order = (x, y) => y.lastlogin.CompareTo(x.lastlogin); break;
+        }
+        runtimeData.user.guild.members.Sort((x, y) =>
+        {
+            int result = order(x, y);
+            return result != 0 ? result : x.uid.CompareTo(y.uid);
+        });
+    }
+
+    /// <summary>
+    /// The guild's members in the order of the last SortGuildMembers.
+    /// </summary>
+    public static List<Helper> GetFilteredGuildMember()
+    {
+        return new List<Helper>(runtimeData.user.guild.members);
+    }
+
+    /// <summary>
+    /// Sends a friend request; the server answers an error code when it refuses.
+    /// </summary>
+    public static void SendFriendRequest(int uid, Action onSuccess, Action<int> onError)
+    {
+        GameServer.Answer answer = GameServer.SendFriendRequest(uid);
+        if (answer.ok)
+            onSuccess();
+        else
+            onError(answer.errorCode);
+    }
+
+    /// <summary>
+    /// The guild's requests: each asks the server, applies its answer to runtimeData, then calls
+    /// back.
+    /// </summary>
+    public static class GuildSystem
+    {
+        static Helper _Member(int uid)
+        {
+            return runtimeData.user.guild.members.Find(member => member.uid == uid);
+        }
+
+        /// <summary>
+        /// Without the penalty flag the server may answer with a coin cost instead of kicking.
+        /// </summary>
+        public static void KickMember(Helper member, bool isAcceptPenalty, Action onSuccess, Action<int> onPenaltyRequired, Action onFail)
+        {
+            GameServer.Answer answer = GameServer.KickMember(member.uid, isAcceptPenalty);
+            if (!answer.ok)
+            {
+                onFail();
+                return;
+            }
+            if (answer.coinCost > 0)
+            {
+                onPenaltyRequired(answer.coinCost);
+                return;
+            }
+            runtimeData.user.guild.members.RemoveAll(m => m.uid == member.uid);
+            runtimeData.user.guild.committeeUids.Remove(member.uid);
+            onSuccess();
+        }
+
+        public static void SetAccessLevel(int uid, Guild.AccessLevel level, Action onSuccess, Action onFail = null)
+        {
+            if (!GameServer.SetAccessLevel(uid, level).ok)
+            {
+                if (onFail != null)
+                    onFail();
+                return;
+            }
+            Helper member = _Member(uid);
+            member.isGuildCommittee = level == Guild.AccessLevel.SUB_LEADER;
+            runtimeData.user.guild.committeeUids.Remove(uid);
+            if (member.isGuildCommittee)
+                runtimeData.user.guild.committeeUids.Add(uid);
+            onSuccess();
+        }
+
+        /// <summary>
+        /// Gives a committee member the kick right.
+        /// </summary>
+        public static void ReleaseRights(int uid, Action onSuccess, Action onFail)
+        {
+            _SetKickRight(uid, true, onSuccess, onFail);
+        }
+
+        /// <summary>
+        /// Takes the kick right from a committee member.
+        /// </summary>
+        public static void RevokeRights(int uid, Action onSuccess, Action onFail)
+        {
+            _SetKickRight(uid, false, onSuccess, onFail);
+        }
+
+        static void _SetKickRight(int uid, bool kickMember, Action onSuccess, Action onFail)
+        {
+            if (!GameServer.SetKickRight(uid, kickMember).ok)
+            {
+                onFail();
+                return;
+            }
+            _Member(uid).guildPremession.kickMember = kickMember;
+            onSuccess();
+        }
+    }
+}

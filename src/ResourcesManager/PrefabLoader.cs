@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ResourcesManager
+{
+    /// <summary>
+    /// Builds the game's prefabs. Each layout is written here in code: the object is built inactive
+    /// with its fields set, then activated, so its behaviours wake with their fields in place as
+    /// they do when the engine instantiates a prefab.
+    /// </summary>
+    public static class PrefabLoader
+    {
+        public enum ID
+        {
+            Dialog_Prefab,
+            Button_Prefab,
+            MenuTitleBar_Prefab,
+            Guild_MemberList_View_Prefab,
+            ScrollMenuOptionGuildMember_Prefab,
+            ScrollMenuOptionRequest_Prefab,
+            MenuTitleBarSize_Prefab,
+        }
+
+        static readonly Dictionary<ID, Func<GameObject>> _layouts = new Dictionary<ID, Func<GameObject>>
+        {
+            { ID.Dialog_Prefab, _Dialog },
+            { ID.Button_Prefab, () => _Button<Button>(null, "Button", Vector3.zero, "").gameObject },
+            { ID.MenuTitleBar_Prefab, _MenuTitleBar },
+            { ID.Guild_MemberList_View_Prefab, _GuildMemberListView },
+            { ID.ScrollMenuOptionGuildMember_Prefab, _ScrollMenuOptionGuildMember },
+            { ID.ScrollMenuOptionRequest_Prefab, _ScrollMenuOptionRequest },
+            { ID.MenuTitleBarSize_Prefab, _MenuTitleBarSize },
+        };
+
+        public static T Load<T>(ID id, Transform parent = null, Vector3 localPosition = default(Vector3)) where T : Component
+        {
+            GameObject prefab = _layouts[id]();
+            prefab.transform.parent = parent;
+            prefab.transform.localPosition = localPosition;
+            prefab.SetActive(true);
+            return prefab.GetComponent<T>();
+        }
+
+        static GameObject _Root(string name)
+        {
+            var root = new GameObject(name);
+            root.SetActive(false);
+            return root;
+        }
+
+        static GameObject _Object(string name, Transform parent, Vector3 localPosition)
+        {
+            var child = new GameObject(name);
+            child.transform.parent = parent;
+            child.transform.localPosition = localPosition;
+            return child;
+        }
+
+        static TextContent _Text(Transform parent, string name, Vector3 localPosition, float characterSize = 30f)
+        {
+            var text = _Object(name, parent, localPosition);
+            text.AddComponent<MeshRenderer>();
+            var textContent = text.AddComponent<TextContent>();
+            textContent.textMesh = text.AddComponent<TextMesh>();
+            textContent.textMesh.characterSize = characterSize;
+            textContent.textMesh.text = "";
+            return textContent;
+        }
+
+        static T _Button<T>(Transform parent, string name, Vector3 localPosition, string label) where T : Button
+        {
+            var button = _Object(name, parent, localPosition);
+            button.AddComponent<BoxCollider>();
+            button.AddComponent<tk2dSprite>();
+            _Text(button.transform, "Label", Vector3.zero).Text = label;
+            return button.AddComponent<T>();
+        }
+
+        static GameObject _Dialog()
+        {
+            var root = _Root("Dialog");
+            var dialog = root.AddComponent<DialogBuilder.Dialog>();
+            dialog.title_TC = _Text(root.transform, "Title", new Vector3(0f, 150f, -10f), 36f);
+            dialog.message_TC = _Text(root.transform, "Message", new Vector3(0f, 60f, -10f));
+            dialog.buttonContainer_T = _Object("Buttons", root.transform, new Vector3(0f, -100f, -10f)).transform;
+            return root;
+        }
+
+        static GameObject _MenuTitleBar()
+        {
+            var root = _Root("MenuTitleBar");
+            var titleBar = root.AddComponent<MenuTitleBar>();
+            titleBar.title_TC = _Text(root.transform, "Title", new Vector3(0f, 0f, -10f), 36f);
+            titleBar.button = _Button<Button>(root.transform, "Button", new Vector3(220f, 0f, -10f), "");
+            titleBar.button.gameObject.SetActive(false);
+            return root;
+        }
+
+        static GameObject _GuildMemberListView()
+        {
+            var root = _Root("Guild_MemberList_View");
+            var view = root.AddComponent<Guild_MemberList_View>();
+            var titleBar = _MenuTitleBar();
+            titleBar.transform.parent = root.transform;
+            titleBar.transform.localPosition = new Vector3(0f, -50f, 0f);
+            titleBar.SetActive(true);
+            view.titleBar = titleBar.GetComponent<MenuTitleBar>();
+
+            var footer = _Object("Guild_RankingList_FooterPanel", root.transform, Vector3.zero);
+            view.footerPanel = footer.AddComponent<Guild_RankingList_FooterPanel>();
+            view.footerPanel.rank_TC = _Text(footer.transform, "Rank", new Vector3(-200f, 0f, -10f));
+            view.footerPanel.figure_TC = _Text(footer.transform, "Figure", new Vector3(0f, 0f, -10f));
+            view.footerPanel.myRank_Btn = _Button<Button>(footer.transform, "MyRank", new Vector3(220f, 0f, -10f), Locale.t("LABEL_MY_RANK"));
+            return root;
+        }
+
+        static GameObject _ScrollMenuOptionGuildMember()
+        {
+            var root = _Root("ScrollMenuOptionGuildMember");
+            root.AddComponent<BoxCollider>();
+            var option = root.AddComponent<ScrollMenuOptionGuildMember>();
+            option.name_TC = _Text(root.transform, "Name", new Vector3(120f, -30f, -10f));
+            option.level_TC = _Text(root.transform, "Level", new Vector3(120f, -70f, -10f));
+            option.figure_TC = _Text(root.transform, "Figure", new Vector3(400f, -50f, -10f));
+            return root;
+        }
+
+        static GameObject _ScrollMenuOptionRequest()
+        {
+            var root = _Root("ScrollMenuOptionRequest");
+            root.AddComponent<BoxCollider>();
+            var option = root.AddComponent<ScrollMenuOptionRequest>();
+            option.name_TC = _Text(root.transform, "Name", new Vector3(120f, -30f, -10f));
+            option.level_TC = _Text(root.transform, "Level", new Vector3(120f, -70f, -10f));
+            return root;
+        }
+
+        static GameObject _MenuTitleBarSize()
+        {
+            var root = _Root("MenuTitleBarSize");
+            var size = root.AddComponent<MenuTitleBarSize>();
+            size.icon = _Object("Icon", root.transform, Vector3.zero).AddComponent<tk2dSprite>();
+            size.size_TC = _Text(root.transform, "Size", new Vector3(60f, 0f, -10f));
+            return root;
+        }
+    }
+}

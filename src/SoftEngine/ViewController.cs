@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using ResourcesManager;
+using UnityEngine;
+
+namespace SoftEngine
+{
+    /// <summary>
+    /// Switches the shown screen. A screen that this code holds is built from its prefab; any other
+    /// index is switched to by the index alone.
+    /// </summary>
+    public static class ViewController
+    {
+        static readonly Dictionary<ViewIndex, PrefabLoader.ID> _viewPrefabs = new Dictionary<ViewIndex, PrefabLoader.ID>
+        {
+            { ViewIndex.GUILD_MEMBER_LIST, PrefabLoader.ID.Guild_MemberList_View_Prefab },
+        };
+
+        public static ViewIndex currentViewIndex;
+        public static View currentView;
+        /// <summary>
+        /// Set while a request that SwitchView(Action) started is waiting for its answer.
+        /// </summary>
+        public static bool waiting;
+
+        public static void SwitchView(ViewIndex index, View.ViewData data = null)
+        {
+            waiting = false;
+            View view = null;
+            PrefabLoader.ID prefab;
+            if (_viewPrefabs.TryGetValue(index, out prefab))
+            {
+                view = PrefabLoader.Load<View>(prefab);
+                view.viewIdentifier = index;
+                view.Setup(data);
+                view.SetupTitleBar();
+                if (!view.ShouldEnterScene())
+                {
+                    UnityEngine.Object.Destroy(view.gameObject);
+                    return;
+                }
+            }
+            if (currentView != null)
+            {
+                currentView.OnExit();
+                currentView.OnExitDidFinish();
+                UnityEngine.Object.Destroy(currentView.gameObject);
+            }
+            currentView = view;
+            currentViewIndex = index;
+            Debug.Log("[view] " + index);
+            if (view != null)
+            {
+                view.OnEnter();
+                view.OnEnterDidFinish();
+            }
+        }
+
+        /// <summary>
+        /// Shows the waiting state and runs the action, which sends a request; its answer ends the
+        /// waiting.
+        /// </summary>
+        public static void SwitchView(Action action)
+        {
+            waiting = true;
+            action();
+        }
+
+        /// <summary>
+        /// The device's back key.
+        /// </summary>
+        public static void BackPressed()
+        {
+            if (currentView != null)
+                currentView.BackPressed();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace TOS
+{
+    /// <summary>
+    /// The sound effects that the menus play.
+    /// </summary>
+    public enum SfxId
+    {
+        MENUOPTION_CLICK,
+        BACK_PRESS,
+    }
+}

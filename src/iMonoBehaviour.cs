@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's own base of behaviours.
+/// </summary>
+public class iMonoBehaviour : MonoBehaviour
+{
+}
