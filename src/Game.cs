@@ -23,20 +23,25 @@ public partial class Game
     /// </summary>
     public static void SortFriends(List<Helper> friends, SortType type)
     {
-        Func<Helper, IComparable> key;
+        Comparison<Helper> order;
         switch (type)
         {
-            case SortType.ATTACK: key = helper => helper.helperCard.attack; break;
-            case SortType.HP: key = helper => helper.helperCard.hp; break;
-            case SortType.RECOVER: key = helper => helper.helperCard.recover; break;
-            case SortType.LEVEL: key = helper => helper.helperCard.level; break;
-            case SortType.LAST_ONLINE: key = helper => helper.lastlogin; break;
+            case SortType.ATTACK: order = (x, y) => y.helperCard.attack.CompareTo(x.helperCard.attack); break;
+            case SortType.HP: order = (x, y) => y.helperCard.hp.CompareTo(x.helperCard.hp); break;
+            case SortType.RECOVER: order = (x, y) => y.helperCard.recover.CompareTo(x.helperCard.recover); break;
+            case SortType.LEVEL: order = (x, y) => y.helperCard.level.CompareTo(x.helperCard.level); break;
+            case SortType.LAST_ONLINE: order = (x, y) => y.lastlogin.CompareTo(x.lastlogin); break;
             default: return;
         }
-        friends.Sort((x, y) =>
+        _SortThenByUid(friends, order);
+    }
+
+    static void _SortThenByUid(List<Helper> helpers, Comparison<Helper> order)
+    {
+        helpers.Sort((x, y) =>
         {
-            int order = key(y).CompareTo(key(x));
-            return order != 0 ? order : x.uid.CompareTo(y.uid);
+            int result = order(x, y);
+            return result != 0 ? result : x.uid.CompareTo(y.uid);
         });
     }
 
@@ -58,11 +63,7 @@ public partial class Game
                 break;
             default: order = (x, y) => y.lastlogin.CompareTo(x.lastlogin); break;
         }
-        runtimeData.user.guild.members.Sort((x, y) =>
-        {
-            int result = order(x, y);
-            return result != 0 ? result : x.uid.CompareTo(y.uid);
-        });
+        _SortThenByUid(runtimeData.user.guild.members, order);
     }
 
     /// <summary>
