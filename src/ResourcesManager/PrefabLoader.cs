@@ -20,6 +20,8 @@ namespace ResourcesManager
             ScrollMenuOptionGuildMember_Prefab,
             ScrollMenuOptionRequest_Prefab,
             MenuTitleBarSize_Prefab,
+            SingleButton_Prefab,
+            CutsceneAnimationCanvas_Prefab,
         }
 
         static readonly Dictionary<ID, Func<GameObject>> _layouts = new Dictionary<ID, Func<GameObject>>
@@ -31,6 +33,8 @@ namespace ResourcesManager
             { ID.ScrollMenuOptionGuildMember_Prefab, _ScrollMenuOptionGuildMember },
             { ID.ScrollMenuOptionRequest_Prefab, _ScrollMenuOptionRequest },
             { ID.MenuTitleBarSize_Prefab, _MenuTitleBarSize },
+            { ID.SingleButton_Prefab, _SingleButton },
+            { ID.CutsceneAnimationCanvas_Prefab, _CutsceneAnimationCanvas },
         };
 
         public static T Load<T>(ID id, Transform parent = null, Vector3 localPosition = default(Vector3)) where T : Component
@@ -75,6 +79,13 @@ namespace ResourcesManager
             button.AddComponent<tk2dSprite>();
             _Text(button.transform, "Label", Vector3.zero).Text = label;
             return button.AddComponent<T>();
+        }
+
+        static T _Sprite<T>(string name, Transform parent, Vector3 localPosition) where T : tk2dBaseSprite
+        {
+            var sprite = _Object(name, parent, localPosition);
+            sprite.AddComponent<MeshRenderer>();
+            return sprite.AddComponent<T>();
         }
 
         static GameObject _Dialog()
@@ -142,6 +153,48 @@ namespace ResourcesManager
             var size = root.AddComponent<MenuTitleBarSize>();
             size.icon = _Object("Icon", root.transform, Vector3.zero).AddComponent<tk2dSprite>();
             size.size_TC = _Text(root.transform, "Size", new Vector3(60f, 0f, -10f));
+            return root;
+        }
+
+        static GameObject _SingleButton()
+        {
+            var button = _Button<SingleButton>(null, "SingleButton", Vector3.zero, "");
+            button.title_TC = button.GetComponentInChildren<TextContent>();
+            button.title_TM = button.title_TC.textMesh;
+            button.spriteTexture = button.GetComponent<tk2dSprite>();
+            return button.gameObject;
+        }
+
+        /// <summary>
+        /// The overlay fades in first (curveX), then the texts (curveY), then the button (curveZ).
+        /// The text container's origin is its top left corner; the canvas sizes the rest from the
+        /// message's height.
+        /// </summary>
+        static GameObject _CutsceneAnimationCanvas()
+        {
+            var root = _Root("CutsceneAnimationCanvas");
+            var canvas = root.AddComponent<CutsceneAnimationCanvas>();
+            canvas.curveX = AnimationCurve.Linear(0f, 0f, 0.3f, 1f);
+            canvas.curveY = AnimationCurve.Linear(0.1f, 0f, 0.4f, 1f);
+            canvas.curveZ = AnimationCurve.Linear(0.2f, 0f, 0.5f, 1f);
+            canvas.overlaySprite = _Sprite<tk2dSprite>("Overlay", root.transform, Vector3.zero).gameObject;
+            canvas.lightOverlay_GO = _Sprite<tk2dSprite>("LightOverlay", root.transform, new Vector3(0f, 0f, -30f)).gameObject;
+            canvas.lightOverlay_GO.SetActive(false);
+            canvas.mainContentContainer_GO = _Object("MainContent", root.transform, new Vector3(0f, 0f, -10f));
+            Transform main = canvas.mainContentContainer_GO.transform;
+            canvas.animationContainer_T = _Object("Animation", main, Vector3.zero).transform;
+            canvas.background01_SlicedSprite = _Sprite<tk2dSlicedSprite>("Background01", canvas.animationContainer_T, Vector3.zero);
+            canvas.background02_SlicedSprite = _Sprite<tk2dSlicedSprite>("Background02", canvas.animationContainer_T, new Vector3(0f, 0f, -1f));
+            canvas.background01_SlicedSprite.dimensions = canvas.background02_SlicedSprite.dimensions = new Vector2(640f, 0f);
+            canvas.textContentContainer_GO = _Object("TextContent", main, new Vector3(-280f, 0f, -5f));
+            canvas.textContainer_Collider = canvas.textContentContainer_GO.AddComponent<BoxCollider>();
+            canvas.textContainer_Collider.size = new Vector3(560f, 0f, 0f);
+            Transform text = canvas.textContentContainer_GO.transform;
+            canvas.title_TC = _Text(text, "Title", Vector3.zero, 36f);
+            canvas.lineBreak_GO = _Sprite<tk2dSprite>("LineBreak", text, new Vector3(280f, -38f, 0f)).gameObject;
+            canvas.message_TC = _Text(text, "Message", new Vector3(0f, -40f, 0f), 25f);
+            canvas.message_TC.textMesh.lineSpacing = 2f;
+            canvas.confirmButtonContainer_T = _Object("ConfirmButton", text, new Vector3(280f, 0f, 0f)).transform;
             return root;
         }
     }

@@ -67,11 +67,13 @@ namespace SoftEngine
         }
 
         /// <summary>
-        /// The device's back key.
+        /// The device's back key: a playing cutscene takes it before the shown view.
         /// </summary>
         public static void BackPressed()
         {
-            if (currentView != null)
+            if (CutsceneAnimationController.playing != null)
+                CutsceneAnimationController.playing.OnBackPress();
+            else if (currentView != null)
                 currentView.BackPressed();
         }
     }
