@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using ResourcesManager;
 using UnityEngine;
 
 static class Program
@@ -39,6 +40,9 @@ static class Program
                 case "back":
                     SoftEngine.ViewController.BackPressed();
                     break;
+                case "shop":
+                    Shop(int.Parse(argument));
+                    break;
                 case "wait":
                     seconds = float.Parse(argument, CultureInfo.InvariantCulture);
                     break;
@@ -66,6 +70,18 @@ static class Program
             button.Tap();
     }
 
+    /// <summary>
+    /// Opens the soul purchase pop-up for that merchandise, as the soul shop menu does.
+    /// </summary>
+    static void Shop(int merchandiseID)
+    {
+        Merchandise merchandise = Game.runtimeData.merchandises.Find(m => m.merchandiseID == merchandiseID);
+        if (merchandise == null)
+            Console.WriteLine("no merchandise " + merchandiseID);
+        else
+            PrefabLoader.Load<SoulPurchasePopUpDialog>(PrefabLoader.ID.SoulPurchasePopUpDialog_Prefab).Setup(merchandise);
+    }
+
     static Button ButtonOf(Transform transform)
     {
         for (; transform != null; transform = transform.parent)
@@ -91,7 +107,7 @@ static class Program
         {
             Console.WriteLine("[" + group.Key.name + "]");
             foreach (var text in group.OrderByDescending(t => t.transform.position.y).ThenBy(t => t.transform.position.x))
-                Console.WriteLine("  " + text.text);
+                Console.WriteLine("  " + text.text.Replace("\n", "\n  "));
         }
         Console.WriteLine("----------------");
     }

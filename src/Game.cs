@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using TOS;
 
 /// <summary>
 /// The rest of Game: the data the client holds while it runs and the helpers its sorts call.
@@ -83,6 +84,42 @@ public partial class Game
             onSuccess();
         else
             onError(answer.errorCode);
+    }
+
+    /// <summary>
+    /// Buys count of the merchandise with soul, then gives the reward where the player's data
+    /// holds it: RECOVERY fills the stamina, MULTIPLAY_STAMINA the multiplay stamina, a card reward
+    /// adds the new cards. A refused purchase runs onExpired. The stand-in server has no network
+    /// and compensates no card, so onFail never runs and cardCompensated is 0.
+    /// </summary>
+    public static void PurchaseMerchandise(int merchandiseID, Action<int, List<int>> onSuccess, Action onExpired, Action onFail, int count)
+    {
+        GameServer.Answer answer = GameServer.PurchaseMerchandise(merchandiseID, count);
+        if (!answer.ok)
+        {
+            onExpired();
+            return;
+        }
+        User user = runtimeData.user;
+        Merchandise merchandise = runtimeData.merchandises.Find(m => m.merchandiseID == merchandiseID);
+        user.soul -= answer.soulCost;
+        merchandise.remaining -= count;
+        if (merchandise.merchandiseType == RewardType.RECOVERY)
+            user.currentStamina = user.maxStamina;
+        if (merchandise.merchandiseType == RewardType.MULTIPLAY_STAMINA)
+            user.currentMultiplayStamina = user.maxMultiplayStamina;
+        user.cardIds.AddRange(answer.cardIds);
+        onSuccess(0, answer.cardIds);
+    }
+
+    /// <summary>
+    /// Refreshes runtimeData.merchandises from the server's list. The stand-in server has no
+    /// network, so onFail never runs.
+    /// </summary>
+    public static void GetMerchandiseList(Action onSuccess, Action onFail)
+    {
+        runtimeData.merchandises = GameServer.GetMerchandiseList();
+        onSuccess();
     }
 
     /// <summary>

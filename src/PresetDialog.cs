@@ -69,6 +69,21 @@ public static class PresetDialog
         {
             return _Message(Locale.t("DIALOG_50"), Locale.t("DIALOG_TARGET_REQUESTS_FULL"), onOK);
         }
+
+        public static DialogBuilder Network_Failed(Action onOK)
+        {
+            return _Message(Locale.t("DIALOG_NETWORK"), Locale.t("DIALOG_NETWORK_FAILED"), onOK);
+        }
+
+        public static DialogBuilder Shop_Stamina_Full(Action onOK)
+        {
+            return _Message(Locale.t("DIALOG_SHOP"), Locale.t("DIALOG_STAMINA_FULL"), onOK);
+        }
+
+        public static DialogBuilder Shop_MultiPlay_Stamina_Full(Action onOK)
+        {
+            return _Message(Locale.t("DIALOG_SHOP"), Locale.t("DIALOG_MULTIPLAY_STAMINA_FULL"), onOK);
+        }
     }
 
     public static class Show

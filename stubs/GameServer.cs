@@ -9,7 +9,15 @@
 //   the client may resend with the flag. With the flag, or with no shared score, the kick goes
 //   through.
 // - A second friend request to the same uid is refused with ERROR_ALREADY_REQUESTED.
+// - A purchase of a merchandise that the player's list no longer holds, of more than its stock
+//   (remaining), or whose price (requireValue times the count) is beyond the player's soul is
+//   refused. Otherwise the answer is the soul to pay and, for a card reward (CARD, INVENTORY), the
+//   ids of the count new cards, numbered on from the player's highest card id. It compensates no
+//   card.
+// - The merchandise list holds the player's listed merchandises that have stock left.
 using System.Collections.Generic;
+using System.Linq;
+using TOS;
 
 public static class GameServer
 {
@@ -21,6 +29,8 @@ public static class GameServer
         public bool ok;
         public int errorCode;
         public int coinCost;
+        public int soulCost;
+        public List<int> cardIds = new List<int>();
     }
 
     static readonly HashSet<int> _friendRequestsSent = new HashSet<int>();
@@ -58,5 +68,28 @@ public static class GameServer
         if (!_friendRequestsSent.Add(uid))
             return _Refused(ERROR_ALREADY_REQUESTED);
         return _Ok();
+    }
+
+    public static Answer PurchaseMerchandise(int merchandiseID, int count)
+    {
+        User user = Game.runtimeData.user;
+        Merchandise merchandise = Game.runtimeData.merchandises.Find(m => m.merchandiseID == merchandiseID);
+        if (merchandise == null || count > merchandise.remaining)
+            return _Refused();
+        var answer = new Answer { ok = true, soulCost = int.Parse(merchandise.requireValue) * count };
+        if (user.soul < answer.soulCost)
+            return _Refused();
+        if (merchandise.merchandiseType == RewardType.CARD || merchandise.merchandiseType == RewardType.INVENTORY)
+        {
+            int lastId = user.cardIds.DefaultIfEmpty().Max();
+            for (int i = 1; i <= count; i++)
+                answer.cardIds.Add(lastId + i);
+        }
+        return answer;
+    }
+
+    public static List<Merchandise> GetMerchandiseList()
+    {
+        return Game.runtimeData.merchandises.FindAll(m => m.remaining > 0);
     }
 }

@@ -22,6 +22,7 @@ namespace ResourcesManager
             MenuTitleBarSize_Prefab,
             SingleButton_Prefab,
             CutsceneAnimationCanvas_Prefab,
+            SoulPurchasePopUpDialog_Prefab,
         }
 
         static readonly Dictionary<ID, Func<GameObject>> _layouts = new Dictionary<ID, Func<GameObject>>
@@ -35,6 +36,7 @@ namespace ResourcesManager
             { ID.MenuTitleBarSize_Prefab, _MenuTitleBarSize },
             { ID.SingleButton_Prefab, _SingleButton },
             { ID.CutsceneAnimationCanvas_Prefab, _CutsceneAnimationCanvas },
+            { ID.SoulPurchasePopUpDialog_Prefab, _SoulPurchasePopUpDialog },
         };
 
         public static T Load<T>(ID id, Transform parent = null, Vector3 localPosition = default(Vector3)) where T : Component
@@ -195,6 +197,26 @@ namespace ResourcesManager
             canvas.message_TC = _Text(text, "Message", new Vector3(0f, -40f, 0f), 25f);
             canvas.message_TC.textMesh.lineSpacing = 2f;
             canvas.confirmButtonContainer_T = _Object("ConfirmButton", text, new Vector3(280f, 0f, 0f)).transform;
+            return root;
+        }
+
+        static GameObject _SoulPurchasePopUpDialog()
+        {
+            var root = _Root("SoulPurchasePopUpDialog");
+            var popUp = root.AddComponent<SoulPurchasePopUpDialog>();
+            Transform t = root.transform;
+            popUp.name_TC = _Text(t, "Name", new Vector3(-100f, 200f, -10f), 36f);
+            popUp.closeBtn = _Button<Button>(t, "Close", new Vector3(220f, 200f, -10f), Locale.t("LABEL_CLOSE"));
+            popUp.iconPosition = _Object("Icon", t, new Vector3(-200f, 100f, -10f)).transform;
+            popUp.remaining_Lbl = _Text(t, "RemainingLabel", new Vector3(0f, 120f, -10f));
+            popUp.remaining_TC = _Text(t, "Remaining", new Vector3(200f, 120f, -10f));
+            popUp.cost_Lbl = _Text(t, "CostLabel", new Vector3(0f, 80f, -10f));
+            popUp.cost_TC = _Text(t, "Cost", new Vector3(200f, 80f, -10f));
+            popUp.minusBtn = _Button<Button>(t, "Minus", new Vector3(-120f, 0f, -10f), "-");
+            popUp.currAmount_TC = _Text(t, "Amount", new Vector3(0f, 0f, -10f));
+            popUp.plusBtn = _Button<Button>(t, "Plus", new Vector3(120f, 0f, -10f), "+");
+            popUp.confirmBtn = _Button<Button>(t, "Confirm", new Vector3(0f, -120f, -10f), "");
+            popUp.confirm_Lbl = popUp.confirmBtn.GetComponentInChildren<TextContent>(true);
             return root;
         }
     }
