@@ -90,8 +90,8 @@ public partial class Game
     /// <summary>
     /// Buys count of the merchandise with soul, then gives the reward where the player's data
     /// holds it: RECOVERY fills the stamina, MULTIPLAY_STAMINA the multiplay stamina, a card reward
-    /// adds the new cards. A refused purchase runs onExpired. The stand-in server has no network
-    /// and compensates no card, so onFail never runs and cardCompensated is 0.
+    /// adds the new cards. A refused purchase runs onExpired; onFail is for a request that does not
+    /// reach the server.
     /// </summary>
     public static void PurchaseMerchandise(int merchandiseID, Action<int, List<int>> onSuccess, Action onExpired, Action onFail, int count)
     {
@@ -110,12 +110,12 @@ public partial class Game
         if (merchandise.merchandiseType == RewardType.MULTIPLAY_STAMINA)
             user.currentMultiplayStamina = user.maxMultiplayStamina;
         user.cardIds.AddRange(answer.cardIds);
-        onSuccess(0, answer.cardIds);
+        onSuccess(answer.cardCompensated, answer.cardIds);
     }
 
     /// <summary>
-    /// Refreshes runtimeData.merchandises from the server's list. The stand-in server has no
-    /// network, so onFail never runs.
+    /// Refreshes runtimeData.merchandises from the server's list; onFail is for a request that
+    /// does not reach the server.
     /// </summary>
     public static void GetMerchandiseList(Action onSuccess, Action onFail)
     {

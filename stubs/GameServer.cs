@@ -30,6 +30,7 @@ public static class GameServer
         public int errorCode;
         public int coinCost;
         public int soulCost;
+        public int cardCompensated;
         public List<int> cardIds = new List<int>();
     }
 
