@@ -55,13 +55,17 @@ static class Program
     }
 
     /// <summary>
-    /// Taps the active button whose text holds the label; where several do, the newest one, which
-    /// lies on top.
+    /// Taps the active button whose text holds the label, among those of the newest object on
+    /// screen that holds an active button, which lies in front and takes the touch; where several
+    /// do, the newest one.
     /// </summary>
     static void Tap(string label)
     {
+        Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>();
+        Transform front = UnityEngine.Object.FindObjectsOfType<Transform>()
+            .LastOrDefault(t => t.parent == null && buttons.Any(b => b.transform.root == t));
         Button button = UnityEngine.Object.FindObjectsOfType<TextMesh>()
-            .Where(t => t.text != null && t.text.Contains(label, StringComparison.OrdinalIgnoreCase))
+            .Where(t => t.transform.root == front && t.text != null && t.text.Contains(label, StringComparison.OrdinalIgnoreCase))
             .Select(t => ButtonOf(t.transform))
             .LastOrDefault(b => b != null);
         if (button == null)

@@ -5,7 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// The prompt over a player's card: the player's name and level, the card's icon and one button
-/// per option. An option closes the prompt before it runs, unless it was made to keep it open.
+/// per option. An option closes the prompt before it runs, unless it was made to keep it open. The
+/// back key closes it and runs nothing.
 /// </summary>
 public static class CardOptions_View
 {
@@ -34,6 +35,7 @@ public static class CardOptions_View
         prompt.title_TC.Text = helper.name;
         prompt.message_TC.Text = Locale.t("LABEL_LEVEL", "@level", helper.level);
         cardIcon = CardIcon.Create(helper.helperCard, prompt.transform);
+        SoftEngine.ViewController.Overlay(prompt.gameObject, () => UnityEngine.Object.Destroy(prompt.gameObject));
         for (int i = 0; i < options.Count; i++)
         {
             Option option = options[i];

@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Builds a dialog: a title, a message and a row of buttons. Each button closes the dialog and
-/// runs its action.
+/// runs its action; the back key taps the last one.
 /// </summary>
 public class DialogBuilder
 {
@@ -75,6 +75,8 @@ public class DialogBuilder
                 if (data.action != null)
                     data.action();
             };
+            if (i == _buttons.Count - 1)
+                SoftEngine.ViewController.Overlay(dialog.gameObject, button.Tap);
         }
         return dialog;
     }

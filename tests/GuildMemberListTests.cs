@@ -265,4 +265,31 @@ public class GuildMemberListTests
             Assert.Equal(expected, DialogMessage());
         }
     }
+
+    [Fact]
+    public void BackKey_ClosesTheNewestOverlay_BeforeTheView()
+    {
+        OptionsFor(Member(2, "Aria"));
+        ViewController.BackPressed();
+        Host.PlayFrame(0.02f);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<DialogBuilder.Dialog>());
+        Assert.Equal(ViewIndex.GUILD_MEMBER_LIST, ViewController.currentViewIndex);
+
+        OptionsFor(Member(2, "Aria"));
+        Tap("Kick out");
+        ViewController.BackPressed();
+        Host.PlayFrame(0.02f);
+        Assert.Equal(new[] { "View card", "Friend request", "Kick out", "Make committee member" }, DialogButtons());
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<DialogBuilder.Dialog>());
+
+        var merchandise = new Merchandise { merchandiseID = 3, merchandiseTitle = "Water Sprite", merchandiseType = TOS.RewardType.RECOVERY, requireValue = "50", remaining = 10 };
+        Game.runtimeData.merchandises.Add(merchandise);
+        Game.runtimeData.user.soul = 500;
+        ResourcesManager.PrefabLoader.Load<SoulPurchasePopUpDialog>(ResourcesManager.PrefabLoader.ID.SoulPurchasePopUpDialog_Prefab).Setup(merchandise);
+        ViewController.BackPressed();
+        Host.PlayFrame(0.02f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<SoulPurchasePopUpDialog>());
+        Assert.Equal((500, 10), (Game.runtimeData.user.soul, merchandise.remaining));
+        Assert.Equal(ViewIndex.GUILD_MEMBER_LIST, ViewController.currentViewIndex);
+    }
 }

@@ -217,6 +217,7 @@ namespace ResourcesManager
             popUp.plusBtn = _Button<Button>(t, "Plus", new Vector3(120f, 0f, -10f), "+");
             popUp.confirmBtn = _Button<Button>(t, "Confirm", new Vector3(0f, -120f, -10f), "");
             popUp.confirm_Lbl = popUp.confirmBtn.GetComponentInChildren<TextContent>(true);
+            SoftEngine.ViewController.Overlay(root, () => popUp.closeBtn.Tap());
             return root;
         }
     }

@@ -22,6 +22,11 @@ namespace SoftEngine
         /// Set while a request that SwitchView(Action) started is waiting for its answer.
         /// </summary>
         public static bool waiting;
+        /// <summary>
+        /// What lies over the screen (dialogs, prompts, pop-ups), oldest first, each with what the
+        /// back key does to it; a destroyed one compares equal to null.
+        /// </summary>
+        static readonly List<KeyValuePair<GameObject, Action>> _overlays = new List<KeyValuePair<GameObject, Action>>();
 
         public static void SwitchView(ViewIndex index, View.ViewData data = null)
         {
@@ -67,12 +72,28 @@ namespace SoftEngine
         }
 
         /// <summary>
-        /// The device's back key: a playing cutscene takes it before the shown view.
+        /// Puts the overlay in front of the screen; the back key runs back while it is the newest.
+        /// </summary>
+        public static void Overlay(GameObject overlay, Action back)
+        {
+            _overlays.Add(new KeyValuePair<GameObject, Action>(overlay, back));
+        }
+
+        /// <summary>
+        /// The device's back key: a playing cutscene takes it first, then the newest overlay, then
+        /// the shown view.
         /// </summary>
         public static void BackPressed()
         {
+            _overlays.RemoveAll(overlay => overlay.Key == null);
             if (CutsceneAnimationController.playing != null)
                 CutsceneAnimationController.playing.OnBackPress();
+            else if (_overlays.Count > 0)
+            {
+                Action back = _overlays[_overlays.Count - 1].Value;
+                _overlays.RemoveAt(_overlays.Count - 1);
+                back();
+            }
             else if (currentView != null)
                 currentView.BackPressed();
         }
