@@ -84,11 +84,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && gameObject.activeInHierarchy; }
-        }
     }
 
     // Awake, OnEnable, Start, Update, OnDisable and OnDestroy are found by name (see Host).
@@ -119,21 +114,13 @@ namespace UnityEngine
             Coroutine.Stop(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.owner, this))
-            {
-                routine.Finish(false);
-            }
-        }
-
         public void StopAllCoroutines()
         {
             Coroutine.StopAll(this);
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         private readonly List<Transform> children = new List<Transform>();
@@ -209,16 +196,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         // With worldPositionStays, the world position and scale are kept; otherwise the local ones are.
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
@@ -272,36 +249,6 @@ namespace UnityEngine
         {
             get { return children; }
         }
-
-        // A direct child by name; a path such as "a/b" goes down one child per part.
-        public Transform Find(string name)
-        {
-            Transform current = this;
-            foreach (string part in name.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.children)
-                {
-                    if (child.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
-        }
-
-        // The children, as they were when the enumeration began.
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
-        }
     }
 
     public class Material : Object
@@ -326,9 +273,7 @@ namespace UnityEngine
         private Material own;
         private Material shared;
 
-        public bool enabled { get; set; } = true;
-
-        // The renderer's own material: made on first use (a copy of sharedMaterial if one was set).
+        // The renderer's own material: made on first use.
         public Material material
         {
             get
@@ -344,16 +289,6 @@ namespace UnityEngine
             {
                 own = value;
                 shared = value;
-            }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return shared; }
-            set
-            {
-                shared = value;
-                own = null;
             }
         }
 
@@ -394,10 +329,8 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
         public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
-        public int fontSize { get; set; }
     }
 
     public class Collider : Component

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
     }
 
-    // Waits the given seconds of game time (Time.time).
+    // Waits the given seconds of game time.
     public class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;

@@ -12,10 +12,6 @@ namespace UnityEngine
         private readonly Transform ownTransform;
         private bool active = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;

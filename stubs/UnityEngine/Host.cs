@@ -11,9 +11,6 @@ namespace UnityEngine
     {
         // Length of the last frame, in seconds.
         public static float deltaTime { get; internal set; }
-
-        // Game time since the start, in seconds (the sum of the frames played).
-        public static float time { get; internal set; }
     }
 
     // Drives the stand-in engine: plays frames, runs the life-cycle messages and carries out Destroy.
@@ -42,7 +39,6 @@ namespace UnityEngine
         {
             frameCount++;
             preciseTime += deltaTime;
-            Time.time = (float)preciseTime;
             Time.deltaTime = deltaTime;
             MonoBehaviour[] snapshot = behaviours.ToArray();
             foreach (MonoBehaviour mb in snapshot)
@@ -104,7 +100,6 @@ namespace UnityEngine
             Coroutine.Reset();
             preciseTime = 0;
             frameCount = 0;
-            Time.time = 0f;
             Time.deltaTime = 0f;
         }
 

@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, written for running this code outside the engine: the log, resources, text assets, sound and Application.
+// A stand-in for the Unity engine, written for running this code outside the engine: the log, resources, text assets and sound.
 using System;
 using System.IO;
 using System.Text;
@@ -13,11 +13,6 @@ namespace UnityEngine
             Console.WriteLine(Text(message));
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + Text(message));
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + Text(message));
@@ -26,14 +21,6 @@ namespace UnityEngine
         private static string Text(object message)
         {
             return message == null ? "Null" : message.ToString();
-        }
-    }
-
-    public static class Application
-    {
-        public static bool isPlaying
-        {
-            get { return true; }
         }
     }
 
@@ -57,16 +44,6 @@ namespace UnityEngine
                     return reader.ReadToEnd();
                 }
             }
-        }
-
-        public byte[] bytes
-        {
-            get { return (byte[])content.Clone(); }
-        }
-
-        public override string ToString()
-        {
-            return text;
         }
     }
 
@@ -127,21 +104,7 @@ namespace UnityEngine
     // The device stand-in: playing a clip writes "[sound] <clip name>" through Debug.Log. A null clip plays nothing.
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-
-        public float volume { get; set; } = 1f;
-
-        public void Play()
-        {
-            Announce(clip);
-        }
-
         public void PlayOneShot(AudioClip clip)
-        {
-            Announce(clip);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             Announce(clip);
         }

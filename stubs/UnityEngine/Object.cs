@@ -25,21 +25,6 @@ namespace UnityEngine
             Host.RequestDestroy(obj, 0f);
         }
 
-        // Destroys the object at the end of the first frame that ends t seconds (game time) or more from now.
-        public static void Destroy(Object obj, float t)
-        {
-            Host.RequestDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsAlive(obj))
-            {
-                return;
-            }
-            Host.DestroyNow(obj);
-        }
-
         // Live components of type T (or a subclass) on game objects that are active in hierarchy.
         public static T[] FindObjectsOfType<T>() where T : Object
         {
@@ -93,12 +78,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        // True when the object exists and has not been destroyed.
-        public static implicit operator bool(Object exists)
-        {
-            return IsAlive(exists);
-        }
-
         // Reference identity; a destroyed object also equals null.
         public override bool Equals(object other)
         {
@@ -113,11 +92,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return RuntimeHelpers.GetHashCode(this);
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
         }
     }
 }
