@@ -258,12 +258,6 @@ namespace UnityEngine
             color = Color.white;
         }
 
-        public Material(Material source)
-        {
-            color = source.color;
-            name = source.name;
-        }
-
         public Color color { get; set; }
     }
 
@@ -271,7 +265,6 @@ namespace UnityEngine
     public abstract class Renderer : Component
     {
         private Material own;
-        private Material shared;
 
         // The renderer's own material: made on first use.
         public Material material
@@ -280,16 +273,11 @@ namespace UnityEngine
             {
                 if (own == null)
                 {
-                    own = shared != null ? new Material(shared) : new Material();
-                    shared = own;
+                    own = new Material();
                 }
                 return own;
             }
-            set
-            {
-                own = value;
-                shared = value;
-            }
+            set { own = value; }
         }
 
         // World-space bounds centred on the transform's position. With a TextMesh on the same object the size

@@ -17,7 +17,7 @@ namespace UnityEngine
     // All of it is global state on one thread, like the engine's main loop.
     public static class Host
     {
-        // Waits and delayed destroys count as over this close to their time, so that frame lengths
+        // Waits count as over this close to their time, so that frame lengths
         // rounded to float (such as 0.01f) still end a wait on the frame that reaches it.
         private const double Tolerance = 1e-5;
 
@@ -26,7 +26,7 @@ namespace UnityEngine
 
         private static readonly List<GameObject> gameObjects = new List<GameObject>();
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        private static readonly List<KeyValuePair<Object, double>> pending = new List<KeyValuePair<Object, double>>();
+        private static readonly List<Object> pending = new List<Object>();
         private static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
 
         internal static double preciseTime;
@@ -34,7 +34,7 @@ namespace UnityEngine
 
         // One frame of the given length: Start (once) then Update of every active, enabled MonoBehaviour that
         // existed when the frame began, in creation order; then the coroutines whose wait is over; then the
-        // Destroys that are due, including those asked for while carrying them out.
+        // Destroys asked for, including those asked for while carrying them out.
         public static void PlayFrame(float deltaTime)
         {
             frameCount++;
@@ -210,7 +210,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void RequestDestroy(Object obj, float delay)
+        internal static void RequestDestroy(Object obj)
         {
             if (!Object.IsAlive(obj))
             {
@@ -221,23 +221,15 @@ namespace UnityEngine
                 Debug.LogError("Destroying the Transform component is not allowed; destroy the game object instead: " + obj.name);
                 return;
             }
-            pending.Add(new KeyValuePair<Object, double>(obj, preciseTime + Math.Max(delay, 0f)));
+            pending.Add(obj);
         }
 
         private static void RunDueDestroys()
         {
             while (true)
             {
-                List<Object> due = new List<Object>();
-                for (int i = 0; i < pending.Count; i++)
-                {
-                    if (Reached(pending[i].Value))
-                    {
-                        due.Add(pending[i].Key);
-                        pending.RemoveAt(i);
-                        i--;
-                    }
-                }
+                List<Object> due = new List<Object>(pending);
+                pending.Clear();
                 if (due.Count == 0)
                 {
                     return;

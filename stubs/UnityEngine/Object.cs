@@ -22,7 +22,7 @@ namespace UnityEngine
         // GameObject destroys its children and all their components too.
         public static void Destroy(Object obj)
         {
-            Host.RequestDestroy(obj, 0f);
+            Host.RequestDestroy(obj);
         }
 
         // Live components of type T (or a subclass) on game objects that are active in hierarchy.
