@@ -13,6 +13,8 @@ public partial class Game
     // Unset until the first call of each sort, so that first call always sorts.
     static SortType? _sortInventoryType;
     static SortCardsFor? _sortInventoryPurpose;
+    static SortType? _sortRuneInventoryType;
+    static SortCardsFor? _sortRuneInventoryPurpose;
     static SortType? _sortGalleryType;
     static SortType? _sortMerchandiseType;
     static SortType? _sortMailContactType;

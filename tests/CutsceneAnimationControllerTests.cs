@@ -67,5 +67,14 @@ public class CutsceneAnimationControllerTests
         ViewController.BackPressed();
         Host.Play(2f);
         Assert.Equal(2, _done);
+
+        // A panel set up again takes OK once its button is visible again.
+        var canvas = Play();
+        Host.Play(2f);
+        canvas.OnSetup(null);
+        canvas.OnStartAnimation(1f, Vector3.one);
+        OK().Tap();
+        Host.Play(2f);
+        Assert.Equal(3, _done);
     }
 }

@@ -135,16 +135,17 @@ public class GameSortTests
     public void Sorts_ReturnEarlyOnTheSameTypeAndPurpose_UnlessForced()
     {
         GiveRunes(NewRune(2), NewRune(1));
+        Game.SortRuneEssenceInventory(SortType.RARITY, SortType.ID, SortCardsFor.INVENTORY, true);
         Game.SortRuneInventory(SortType.ID, SortType.ID, SortCardsFor.INVENTORY, true);
         Game.runtimeData.user.runesInventory.runes.Add(0, NewRune(0));
 
         Game.SortRuneInventory(SortType.ID, SortType.ID, SortCardsFor.INVENTORY);
         Assert.Equal(new[] { 1, 2 }, RuneIds());
 
-        // The essence sort shares the cache with the rune sort.
+        // The essence sort keeps its own cache, so the rune sort above does not make it skip.
         Game.runtimeData.user.runesEssenceInventory.inventory.Add(9, NewEssence(9));
         Game.SortRuneEssenceInventory(SortType.ID, SortType.ID, SortCardsFor.INVENTORY);
-        Assert.Empty(EssenceIds());
+        Assert.Equal(new[] { 9 }, EssenceIds());
 
         Game.SortRuneInventory(SortType.ID, SortType.ID, SortCardsFor.INVENTORY, true);
         Assert.Equal(new[] { 0, 1, 2 }, RuneIds());

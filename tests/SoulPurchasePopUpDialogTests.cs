@@ -76,6 +76,12 @@ public class SoulPurchasePopUpDialogTests
         poor.plusBtn.Tap();
         poor.plusBtn.Tap();
         Assert.Equal(("2", "100"), (poor.currAmount_TC.Text, poor.cost_TC.Text));
+
+        var broke = Open(Listed(RewardType.CARD, 1, 40));
+        broke.minusBtn.Tap();
+        string afterMinus = broke.currAmount_TC.Text;
+        broke.plusBtn.Tap();
+        Assert.Equal(("1", "1"), (afterMinus, broke.currAmount_TC.Text));
     }
 
     [Fact]

@@ -81,8 +81,8 @@ public class CutsceneAnimationCanvas : CutsceneAnimationBase
 		}
 
 
-		// The tap handler is attached once, when the button is at least 10% visible; until then
-		// its collider stays disabled from SetupPanel.
+		// The tap handler is attached once per SetupPanel, when the button is at least 10%
+		// visible; until then its collider stays disabled from SetupPanel.
 		if (curve.z >= 0.1f && !isButtonSetupComplete) {
 			isButtonSetupComplete = true;
 			_SetupConfirmButton ();
@@ -171,6 +171,7 @@ public class CutsceneAnimationCanvas : CutsceneAnimationBase
 		confirmButton.transform.localScale = Vector3.one;
 		confirmButton.SetUp (Locale.t ("LABEL_OK"));
 		confirmButton.collider.enabled = false;
+		isButtonSetupComplete = false;
 
 		background01_SlicedSprite.dimensions = new Vector2 (background01_SlicedSprite.dimensions.x, textContainer_Collider.size.y + backgroundBottomPadding);
 		background02_SlicedSprite.dimensions = new Vector2 (background02_SlicedSprite.dimensions.x, textContainer_Collider.size.y + backgroundBottomPadding);

@@ -89,10 +89,9 @@ public class DisplayText : MonoBehaviour
 	
 	public void ChangeText(string text)
 	{
-		// The text setter already destroys and rebuilds the letters through ChangeText().
-		this.text = text;
-		for (int i = 0; i < letters.Length; i++) {
-			Destroy(letters[i].gameObject);
+		_text = text;
+		for (int i = 0; i < letter_T.Length; i++) {
+			Destroy(letter_T[i].gameObject);
 		}
 		Create();
 	}
@@ -125,7 +124,7 @@ public class DisplayText : MonoBehaviour
 		for (int i = 0; i < _text.Length; i++) {
 			for (int j = 0; j < templateString.Length; j++) {
 				if (_text[i] == templateString[j]) {
-					int temY = j / templateStringHeight;
+					int temY = j / templateStringWidth;
 					currentLetterWorldStartX += ((letterStartX[j + 1] - letterStartX[j]) * _internalScale * textureWidth / 2);					
 					letter_Mesh[i].uv = new Vector2[]{
 					new Vector2(letterStartX[j], eachLetterHeight * temY/textureHeight),
@@ -162,7 +161,7 @@ public class DisplayText : MonoBehaviour
 			for (int j = 0; j < templateString.Length; j++) {
 				if (_text[i] == templateString[j]) {
 					int temX = j % templateStringWidth;
-					int temY = j / templateStringHeight;
+					int temY = j / templateStringWidth;
 
 					// letterStartX is a fraction of the texture width, so times textureWidth it is
 					// pixels, and times _internalScale it is world width. Half of that is added
@@ -179,12 +178,11 @@ public class DisplayText : MonoBehaviour
 							letterStartX[j+1] - letterStartX[j],
 							1),
 						64).transform;
-					letter_T[i].localPosition = new Vector3(currentLetterWorldStartX, 0, 0);
-					currentLetterWorldStartX += (letterStartX[j + 1] - letterStartX[j]) * _internalScale * textureWidth / 2;
-					
-					// Assigning parent keeps the world position, so the offset set above was
-					// applied before the letter was parented.
+					// Assigning parent keeps the world position, so the letter is parented before
+					// its offset is set.
 					letter_T[i].parent = myT;
+					letter_T[i].localPosition = new Vector3(currentLetterWorldStartX, currentLetterWorldStartY, 0);
+					currentLetterWorldStartX += (letterStartX[j + 1] - letterStartX[j]) * _internalScale * textureWidth / 2;
 					
 					// These are read straight after the Create call above, before any other quad
 					// is made.
@@ -198,7 +196,7 @@ public class DisplayText : MonoBehaviour
 		// centres the text. Other anchors stay left-aligned from x = 0.
 		if (textAnchor == TextAnchor.MiddleCenter) {
 			for (int j = 0; j < letter_T.Length; j++) {
-				letter_T[j].localPosition = new Vector3(letter_T[j].localPosition.x - currentLetterWorldStartX/2, 0, 0);			
+				letter_T[j].localPosition = new Vector3(letter_T[j].localPosition.x - currentLetterWorldStartX/2, letter_T[j].localPosition.y, 0);			
 			}		
 		}
 	}
@@ -206,6 +204,7 @@ public class DisplayText : MonoBehaviour
 	//MUST called before assign text
 	public void ChangeAlignmentBeforeCreate(TextAnchor textAnchor)
 	{
+		this.textAnchor = textAnchor;
 		switch(textAnchor) {
 		case TextAnchor.MiddleCenter: currentLetterWorldStartY = 0;
 			break;

@@ -93,7 +93,7 @@ public class DisplayText_Briviria : MonoBehaviour
 					Vector3 pos = new Vector3(myT.position.x + i * (1 + letterSpacing), myT.position.y, myT.position.z);
 					// Example with a 6-wide grid: j=8 is cell column 2, row 1.
 					int temX = j % templateStringWidth;
-					int temY = j / templateStringHeight;
+					int temY = j / templateStringWidth;
 					
 					Vector2 [] v2 = new Vector2[4];
 					// eachLetterWidth uses integer division, so leftover pixels are dropped.

@@ -14,9 +14,8 @@ public partial class Game : TOSProfiler.IProfilingDelegate
     /// </summary>
     public static void SortRuneEssenceInventory(SortType type, SortType _lastType, SortCardsFor purpose, bool forceSort = false)
     {
-        // Skips the work when the criterion and purpose match the last call. These statics are
-        // also written by SortRuneInventory, so a matching call to either method makes the other
-        // return early unless forceSort is set.
+        // Skips the work when the criterion and purpose match the last call, unless forceSort is
+        // set.
         if (_sortInventoryType == type && _sortInventoryPurpose == purpose && !forceSort)
             return;
         _sortInventoryType = type;
@@ -89,14 +88,14 @@ public partial class Game : TOSProfiler.IProfilingDelegate
 
     /// <summary>
     /// Same contract as SortRuneEssenceInventory for runes, with the result in
-    /// runtimeData.sortedRuneInventory. It shares the same type and purpose cache fields.
+    /// runtimeData.sortedRuneInventory. It keeps its own type and purpose cache fields.
     /// </summary>
     public static void SortRuneInventory(SortType type, SortType _lastType, SortCardsFor purpose, bool forceSort = false)
     {
-        if (_sortInventoryType == type && _sortInventoryPurpose == purpose && !forceSort)
+        if (_sortRuneInventoryType == type && _sortRuneInventoryPurpose == purpose && !forceSort)
             return;
-        _sortInventoryType = type;
-        _sortInventoryPurpose = purpose;
+        _sortRuneInventoryType = type;
+        _sortRuneInventoryPurpose = purpose;
         // Every call copies all runes from the dictionary, so nothing removed by an earlier filter
         // is carried over.
         Game.runtimeData.sortedRuneInventory = Enumerable.ToList<Rune>((IEnumerable<Rune>)Game.runtimeData.user.runesInventory.runes.Values);
@@ -310,6 +309,7 @@ public partial class Game : TOSProfiler.IProfilingDelegate
         if (_sortMailContactType == type && !forceSort)
             return mailContacts;
         _sortMailContactType = type;
+        Watchdog.SetTimer("Sort  Mail Contacts Start - " + (object)_sortMailContactType);
         switch (type)
         {
             case SortType.ATTRIBUTE:

@@ -543,12 +543,14 @@ public class ModifyMesh : MonoBehaviour
 			return;
 		
 		Mesh mesh = t.GetComponent<MeshFilter>().mesh;
+		Vector3 [] vec = mesh.vertices;
 				
-		for (int i = 0; i < mesh.vertices.Length; i++) {
-			mesh.vertices[i] = new Vector3(mesh.vertices[i].x * t.localScale.x,
-						mesh.vertices[i].y * t.localScale.y,
-						mesh.vertices[i].z * t.localScale.z);			
+		for (int i = 0; i < vec.Length; i++) {
+			vec[i] = t.localRotation * vec[i];
 		}
+		
+		mesh.vertices = vec;
+		t.localRotation = Quaternion.identity;
 	}
 	
 	public static Vector3 RotateAround(Vector3 point, Vector3 pivotoint, Vector3 eulerAngles)

@@ -417,7 +417,7 @@ public class SoulPurchasePopUpDialog : Button
 		
         // requireValue is a string, so it is parsed on every update.
         if (Game.runtimeData.user.soul < int.Parse (_merchandise.requireValue) * currItemCount)
-            currItemCount -= val;
+            currItemCount = int.Parse(currAmount_TC.Text);
 		
         currAmount_TC.Text = currItemCount.ToString();
         currAmount_TC.Commit();

@@ -204,6 +204,7 @@ public class StoryItemInfo_Prefab : MonoBehaviour {
         title_btn_sprite.color = new Color(1, 1, 1, alpha);
         tk2dSprite isgood = line_GO.GetComponent<tk2dSprite>();
         isgood.color = new Color(1, 1, 1, alpha);
+        foreach (GameObject line in lines) line.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, alpha);
 	    bot_line_sprite.color = new Color(1, 1, 1, alpha);
         if(isShowing){
             background_TC.textmesh.color = new Color(background_TC.textmesh.color.r, background_TC.textmesh.color.g, background_TC.textmesh.color.b,alpha);

@@ -115,6 +115,7 @@ public class WeakenGemEA : NewEnemyAttribute
             SkillInstance.endWholeRoundEvent += EndWholeRoundFunc;
             break;
         case 4:
+            _enemyInstance.dieEvent -= DieFunc;
             _enemyInstance.dieEvent += DieFunc;
             break;
         case 5:
@@ -140,25 +141,7 @@ public class WeakenGemEA : NewEnemyAttribute
             }
             break;
         case 7:
-            if (RestoreGameplay.useNewEnemy)
-            {
-                var nGemWithBomb7 = GetNumGemWithBomb();
-                if (nGemWithBomb7 >= _maxNumOfBomb)
-                {
-                    // Returning here at the cap also skips the subscriptions below.
-                    return;
-                }
-                // The counter advances even when nothing is placed, so the cap is never passed.
-                // With 28 marked, a max of 30 and 5 to place, only 2 are added.
-                for (var i = 0; i < _numWhenStart; i++)
-                {
-                    if (nGemWithBomb7 < _maxNumOfBomb)
-                    {
-                        CreateBomb(1, true);
-                    }
-                    nGemWithBomb7 ++;
-                }
-            }
+            // The starting marks are placed below, as for every activate time.
             if (_willResetIfPlayerDied)
             {
                 SkillInstance.gameOverEvent += RetrySuccessFunc;
@@ -190,6 +173,7 @@ public class WeakenGemEA : NewEnemyAttribute
 
         if (_removeAfterDieTime > 0)
         {
+            _enemyInstance.dieEvent -= DieFunc2;
             _enemyInstance.dieEvent += DieFunc2;
         }
 
