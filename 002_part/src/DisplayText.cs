@@ -20,7 +20,6 @@ public class DisplayText : MonoBehaviour
 	private int lengthOfTemplateString;
 	private int eachLetterWidth;
 	private int eachLetterHeight;
-	private Letter[] letters;
 	private float _internalScale;//to convert one letter pixel size to ingame size
 	public Material textMaterial;
 	
@@ -89,11 +88,8 @@ public class DisplayText : MonoBehaviour
 	
 	public void ChangeText(string text)
 	{
-		_text = text;
-		for (int i = 0; i < letter_T.Length; i++) {
-			Destroy(letter_T[i].gameObject);
-		}
-		Create();
+		// The text setter already destroys and rebuilds the letters through ChangeText().
+		this.text = text;
 	}
 	
 	//Let text be changed by user and call this to change text
