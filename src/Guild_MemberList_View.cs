@@ -357,11 +357,11 @@ public class Guild_MemberList_View : ListView
 			// coin cost.
 			if(timespan.TotalSeconds > 604800 || !hasShareGuildEventScore && !hasShareGuildEventOnGoing)
 			{
-				_Confrimed(helper, true);
+				_Confirmed(helper, true);
 			}
 			else
 			{
-				_Confrimed(helper);
+				_Confirmed(helper);
 			}
 		},
 		() =>
@@ -370,7 +370,7 @@ public class Guild_MemberList_View : ListView
 		});
 	}
 	
-	private void _Confrimed(Helper kickTarget, bool isAcceptPenalty = false)
+	private void _Confirmed(Helper kickTarget, bool isAcceptPenalty = false)
 	{
 		ViewController.SwitchView(
 			() =>
@@ -386,7 +386,7 @@ public class Guild_MemberList_View : ListView
                     // Confirming the coin cost repeats the kick with the penalty flag set to true;
                     // declining reloads this view.
                     PresetDialog.Show.Guild_Kick_PenaltyRequired(coins,
-                                        () => _Confrimed(kickTarget, true),
+                                        () => _Confirmed(kickTarget, true),
                                         () => ViewController.SwitchView(viewIdentifier));
                 },
 				() =>
