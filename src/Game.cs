@@ -196,7 +196,7 @@ public partial class Game
                 onFail();
                 return;
             }
-            _Member(uid).guildPremession.kickMember = kickMember;
+            _Member(uid).guildPermission.kickMember = kickMember;
             onSuccess();
         }
     }

@@ -136,7 +136,7 @@ public class Guild_MemberList_View : ListView
 		
 		// Kicking needs the kick right, and the target must not be the player, the leader or a
 		// committee member. Founders are filtered later, when the option is tapped.
-		if (Game.runtimeData.user.guildPremession.kickMember && Game.runtimeData.user.uid != guildMember.uid && !guildMember.isGuildLeader && !guildMember.isGuildCommittee)
+		if (Game.runtimeData.user.guildPermission.kickMember && Game.runtimeData.user.uid != guildMember.uid && !guildMember.isGuildLeader && !guildMember.isGuildCommittee)
 			optionDatas.Add(new CardOptions_View.Option(Locale.t("LABEL_203"),
 			                                            () =>
 			{
@@ -154,7 +154,7 @@ public class Guild_MemberList_View : ListView
 			}));
 		
 		// Committee members are offered demotion, everyone else promotion.
-		if (Game.runtimeData.user.guildPremession.setAccessLevel && guildMember.uid != Game.runtimeData.user.uid)
+		if (Game.runtimeData.user.guildPermission.setAccessLevel && guildMember.uid != Game.runtimeData.user.uid)
 		{
 			if (!guildMember.isGuildCommittee)
 				optionDatas.Add(new CardOptions_View.Option(Locale.t("LABEL_210"),
@@ -169,7 +169,7 @@ public class Guild_MemberList_View : ListView
 		// is offered the revoke action, one without it the release action.
 		if (Game.runtimeData.user.isGuildLeader && guildMember.isGuildCommittee)
 		{
-			if (guildMember.guildPremession.kickMember)
+			if (guildMember.guildPermission.kickMember)
 				optionDatas.Add(new CardOptions_View.Option(Locale.t("MENU_198"),
 				                                            () => _RevokeRights(guildMember, () => ViewController.SwitchView(viewIdentifier), () => OnItemTapped(data, listOption))));
 			else
@@ -199,8 +199,8 @@ public class Guild_MemberList_View : ListView
 				                                            () =>
 				{
 					var viewData = new View.ViewData();
-					viewData.setParamObject(Inventory_HelperSelection_View.OVERRIDEHELDERCARD, guildMember.helperCard);
-					viewData.setParamObject(Runes_HelperSelection_View.OVERRIDEHELDERRUNE, guildMember.helperRune);
+					viewData.setParamObject(Inventory_HelperSelection_View.OVERRIDEHELPERCARD, guildMember.helperCard);
+					viewData.setParamObject(Runes_HelperSelection_View.OVERRIDEHELPERRUNE, guildMember.helperRune);
 					viewData.backViewIndex	= ViewIndex.GUILD_MEMBER_LIST;
 					SoftEngine.ViewController.SwitchView(ViewIndex.INVENTORY_HELPERSELECTION, viewData);
 				}));
@@ -211,8 +211,8 @@ public class Guild_MemberList_View : ListView
 				                                            () =>
 				{
 					var viewData = new View.ViewData();
-					viewData.setParamObject(Inventory_HelperSelection_View.OVERRIDEHELDERCARD, guildMember.helperCard);
-					viewData.setParamObject(Runes_HelperSelection_View.OVERRIDEHELDERRUNE, guildMember.helperRune);
+					viewData.setParamObject(Inventory_HelperSelection_View.OVERRIDEHELPERCARD, guildMember.helperCard);
+					viewData.setParamObject(Runes_HelperSelection_View.OVERRIDEHELPERRUNE, guildMember.helperRune);
 					viewData.backViewIndex	= ViewIndex.GUILD_MEMBER_LIST;
 					SoftEngine.ViewController.SwitchView(ViewIndex.RUNES_HELPERSELECTION, viewData);
 				}));

@@ -15,7 +15,7 @@ public class Helper
     public bool haveAchievement;
     public int friendsCapacity;
     public int totalFriends;
-    public GuildPermission guildPremession = new GuildPermission();
+    public GuildPermission guildPermission = new GuildPermission();
     public GuildMemberRecord guild = new GuildMemberRecord();
     public Rune helperRune;
     public DateTime lastlogin;

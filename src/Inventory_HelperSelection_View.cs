@@ -4,5 +4,5 @@
 /// </summary>
 public static class Inventory_HelperSelection_View
 {
-    public const string OVERRIDEHELDERCARD = "OVERRIDEHELDERCARD";
+    public const string OVERRIDEHELPERCARD = "OVERRIDEHELPERCARD";
 }

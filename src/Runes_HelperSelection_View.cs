@@ -4,5 +4,5 @@
 /// </summary>
 public static class Runes_HelperSelection_View
 {
-    public const string OVERRIDEHELDERRUNE = "OVERRIDEHELDERRUNE";
+    public const string OVERRIDEHELPERRUNE = "OVERRIDEHELPERRUNE";
 }

@@ -19,7 +19,7 @@ public class User
     /// </summary>
     public List<int> cardIds = new List<int>();
     public Guild guild = new Guild();
-    public GuildPermission guildPremession = new GuildPermission();
+    public GuildPermission guildPermission = new GuildPermission();
     public RunesInventory runesInventory = new RunesInventory();
     public RuneEssenceInventory runesEssenceInventory = new RuneEssenceInventory();
 }

@@ -26,7 +26,7 @@ public class GuildMemberListTests
         user.uid = 1;
         user.isGuildLeader = true;
         user.friendsCapacity = 10;
-        user.guildPremession = new GuildPermission { kickMember = true, setAccessLevel = true };
+        user.guildPermission = new GuildPermission { kickMember = true, setAccessLevel = true };
         user.guild.maxMember = 30;
         var me = Member(1, "Me", daysAway: 0);
         me.isSelf = me.isGuildLeader = true;
@@ -104,11 +104,11 @@ public class GuildMemberListTests
         var committee = Member(2, "Sub");
         committee.isGuildCommittee = true;
         Assert.Equal(new[] { "View card", "Friend request", "Remove from committee", "Give the kick right" }, OptionsFor(committee));
-        committee.guildPremession.kickMember = true;
+        committee.guildPermission.kickMember = true;
         Assert.Equal(new[] { "View card", "Friend request", "Remove from committee", "Take the kick right" }, OptionsFor(committee));
         var achiever = Member(2, "Star");
         achiever.haveAchievement = true;
-        Assert.Contains("Achievements", OptionsFor(achiever, user => user.guildPremession = new GuildPermission()));
+        Assert.Contains("Achievements", OptionsFor(achiever, user => user.guildPermission = new GuildPermission()));
         Tap("Achievements");
         Assert.Equal(ViewIndex.ACHIEVEMENT_VIEW, ViewController.currentViewIndex);
     }
@@ -177,7 +177,7 @@ public class GuildMemberListTests
         Tap("Aria");
         Tap("Give the kick right");
         Tap("OK");
-        Assert.True(Game.runtimeData.user.guild.members[1].guildPremession.kickMember);
+        Assert.True(Game.runtimeData.user.guild.members[1].guildPermission.kickMember);
         Tap("OK");
         Tap("Aria");
         Tap("Remove from committee");
