@@ -345,8 +345,8 @@ public class Guild_MemberList_View : ListView
 	void _kickMember(Helper helper, Action onComplete, Action onBack)
 	{
 		var timespan								= (Common.UtcNow - helper.lastlogin);
-		bool hasShareGuildEventScore				= (helper.guild.nonRootScore > 0) ? true : false;
-		bool hasShareGuildEventOnGoing				= Game.runtimeData.sharedGuildMission != null ? true : false;
+		bool hasShareGuildEventScore				= helper.guild.nonRootScore > 0;
+		bool hasShareGuildEventOnGoing				= Game.runtimeData.sharedGuildMission != null;
 
 		PresetDialog.Show.Guild_Double_Confirm_Kick_Without_Punishment(helper.name,
 		() =>
@@ -460,9 +460,8 @@ public class Guild_MemberList_View : ListView
 		int i = 0;
 		foreach (var member in Game.GetFilteredGuildMember())
 		{
-			// Rows are 122 units apart, so the third member sits at 244. This must match the row
-			// prefab height, or jumping to the player's own entry lands on the wrong row.
-			itemPositionMap.Add(member.uid, i * 122f);
+			// Rows are the list's ROW_SPACING (122) apart, so the third member sits at 244.
+			itemPositionMap.Add(member.uid, i * ListPrefab.ROW_SPACING);
 			i++;
 
 			adapter.Add(member, "", -1);
