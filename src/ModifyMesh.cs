@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using UnityEngine;
 
 /// <summary>
@@ -15,7 +14,7 @@ public class ModifyMesh : MonoBehaviour
 	public static Transform [] Split(Transform t)
 	{
 		Mesh mesh = t.GetComponent<MeshFilter>().mesh;
-		Texture tt = t.renderer.material.mainTexture;
+		Texture texture = t.renderer.material.mainTexture;
 		float heightT = mesh.vertices[2].y;
 		float heightB = mesh.vertices[0].y;
 		float widthL = mesh.vertices[0].x;
@@ -63,25 +62,25 @@ public class ModifyMesh : MonoBehaviour
 		// share points so that no gaps appear.
 		GameObject rect = CreateRect.Create(
 			new Vector3[]{mesh.vertices[0], R1, T1, T3}, 
-			tt, 
+			texture, 
 			new Vector2[]{mesh.uv[0], R1_uv, T1_uv, T3_uv});
 		createCell[0] = rect.transform;
 		
 		rect = CreateRect.Create(
 			new Vector3[]{R1, mesh.vertices[1], T2, T1}, 
-			tt, 
+			texture, 
 			new Vector2[]{R1_uv, mesh.uv[1], T2_uv, T1_uv});
 		createCell[1] = rect.transform;
 		
 		rect = CreateRect.Create(
 			new Vector3[]{T1, T2, mesh.vertices[2], R2}, 
-			tt, 
+			texture, 
 			new Vector2[]{T1_uv, T2_uv, mesh.uv[2], R2_uv});
 		createCell[2] = rect.transform;
 		
 		rect = CreateRect.Create(
 			new Vector3[]{T3, T1, R2, mesh.vertices[3]}, 
-			tt, 
+			texture, 
 			new Vector2[]{T3_uv, T1_uv, R2_uv, mesh.uv[3]});
 		createCell[3] = rect.transform;
 		
@@ -132,7 +131,7 @@ public class ModifyMesh : MonoBehaviour
 		
 		// Grid points are stored column by column: point (column i, row j) sits at i*(numRow+1)+j.
 		Vector3 [] vertices = new Vector3[(numRow+1) * (numCol+1)];
-		Vector2 [] tt = new Vector2[(numRow+1) * (numCol+1)];
+		Vector2 [] uvs = new Vector2[(numRow+1) * (numCol+1)];
 		int verticeIndex = 0;
 		
 		for (int i = 0; i < numCol + 1; i++ ) {
@@ -146,12 +145,12 @@ public class ModifyMesh : MonoBehaviour
 						// Pieces are drawn one unit nearer on z than the source, the same depth as
 						// the generated inner points (-1 when the source lies at z=0).
 						vertices[verticeIndex].z--;
-						tt[verticeIndex++] = new Vector2(widthUpperL, heightUpperB);
+						uvs[verticeIndex++] = new Vector2(widthUpperL, heightUpperB);
 						
 					} else if(j == numRow) {
 						vertices[verticeIndex] = mesh.vertices[1];
 						vertices[verticeIndex].z--;
-						tt[verticeIndex++] = new Vector2(widthUpperL, heightUpperT);
+						uvs[verticeIndex++] = new Vector2(widthUpperL, heightUpperT);
 						
 					} else {
 						// Jitter is within ±0.4 of a step, so adjacent points stay at least 0.2
@@ -160,41 +159,41 @@ public class ModifyMesh : MonoBehaviour
 						float t2 = UnityEngine.Random.Range(-0.4f, 0.4f);
 
 						vertices[verticeIndex] = new Vector3(widthL, heightB + stepY * j + t2 * stepY, -1);
-						tt[verticeIndex++] = new Vector2(widthUpperL, heightUpperB + uvStepY * j + t2 * uvStepY);
+						uvs[verticeIndex++] = new Vector2(widthUpperL, heightUpperB + uvStepY * j + t2 * uvStepY);
 					}
 				} else if (i == numCol) {
 					if(j == 0) {
 						vertices[verticeIndex] = mesh.vertices[3];
 						vertices[verticeIndex].z--;
-						tt[verticeIndex++] = new Vector2(widthUpperR, heightUpperB);
+						uvs[verticeIndex++] = new Vector2(widthUpperR, heightUpperB);
 						
 					} else if(j == numRow) {
 						vertices[verticeIndex] = mesh.vertices[2];
 						vertices[verticeIndex].z--;
-						tt[verticeIndex++] = new Vector2(widthUpperR, heightUpperT);					
+						uvs[verticeIndex++] = new Vector2(widthUpperR, heightUpperT);					
 					} else {
 						float t2 = UnityEngine.Random.Range(-0.4f, 0.4f);
 
 						vertices[verticeIndex] = new Vector3(widthR, heightB + stepY * j + t2 * stepY, -1);
-						tt[verticeIndex++] = new Vector2(widthUpperR, heightUpperB + uvStepY * j + t2 * uvStepY);
+						uvs[verticeIndex++] = new Vector2(widthUpperR, heightUpperB + uvStepY * j + t2 * uvStepY);
 						
 					}
 				} else if (j == 0) {
 					float t1 = UnityEngine.Random.Range(-0.4f, 0.4f);
 									
 					vertices[verticeIndex] = new Vector3(widthL + stepX * i + t1 * stepX, heightB, -1);
-					tt[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1 * uvStepX, heightUpperB );
+					uvs[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1 * uvStepX, heightUpperB );
 				} else if (j == numRow) {
 					float t1 = UnityEngine.Random.Range(-0.4f, 0.4f);
 									
 					vertices[verticeIndex] = new Vector3(widthL + stepX * i + t1 * stepX, heightT,-1);
-					tt[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1 * uvStepX, heightUpperT );	
+					uvs[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1 * uvStepX, heightUpperT );	
 				} else {
 					float t1 = UnityEngine.Random.Range(-0.4f, 0.4f);
 					float t2 = UnityEngine.Random.Range(-0.4f, 0.4f);
 					
 					vertices[verticeIndex] = new Vector3(widthL + stepX * i + t1 * stepX, heightB + stepY * j + t2 * stepY, -1);
-					tt[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1 * uvStepX, heightUpperB + uvStepY * j + t2 * uvStepY);									
+					uvs[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1 * uvStepX, heightUpperB + uvStepY * j + t2 * uvStepY);									
 				}
 				
 				
@@ -207,7 +206,7 @@ public class ModifyMesh : MonoBehaviour
 		GameObject rect;
 		
 		if (material == null) {
-			Texture material2 = t.renderer.material.mainTexture;
+			Texture texture = t.renderer.material.mainTexture;
 			for (int i = 0; i < numCol; i ++) {
 				for (int j = 0; j < numRow; j++) {
 						
@@ -215,8 +214,8 @@ public class ModifyMesh : MonoBehaviour
 					// the source quad.
 					rect = CreateRect.Create(
 					new Vector3[]{vertices[i*(numRow+1)+j], vertices[i*(numRow+1)+j+1], vertices[(i+1)*(numRow+1)+j+1], vertices[(i+1)*(numRow+1)+j]}, 
-					material2, 
-					new Vector2[]{tt[i*(numRow+1)+j], tt[i*(numRow+1)+j+1], tt[(i+1)*(numRow+1)+j+1],tt[(i+1)*(numRow+1)+j]});
+					texture, 
+					new Vector2[]{uvs[i*(numRow+1)+j], uvs[i*(numRow+1)+j+1], uvs[(i+1)*(numRow+1)+j+1],uvs[(i+1)*(numRow+1)+j]});
 					createCell[cellIndex++] = rect.transform;
 				}	
 			}
@@ -227,7 +226,7 @@ public class ModifyMesh : MonoBehaviour
 					rect = CreateRect.Create(
 					new Vector3[]{vertices[i*(numRow+1)+j], vertices[i*(numRow+1)+j+1], vertices[(i+1)*(numRow+1)+j+1], vertices[(i+1)*(numRow+1)+j]}, 
 					material, 
-					new Vector2[]{tt[i*(numRow+1)+j], tt[i*(numRow+1)+j+1], tt[(i+1)*(numRow+1)+j+1],tt[(i+1)*(numRow+1)+j]});
+					new Vector2[]{uvs[i*(numRow+1)+j], uvs[i*(numRow+1)+j+1], uvs[(i+1)*(numRow+1)+j+1],uvs[(i+1)*(numRow+1)+j]});
 					createCell[cellIndex++] = rect.transform;
 				}	
 			}
@@ -247,7 +246,7 @@ public class ModifyMesh : MonoBehaviour
 	public static Transform [] SplitToSquare(Transform t, int numRow, int numCol)
 	{
 		Mesh mesh = t.GetComponent<MeshFilter>().mesh;
-		Texture tt1 = t.renderer.material.mainTexture;
+		Texture texture = t.renderer.material.mainTexture;
 
 		float heightT = mesh.vertices[2].y;
 		float heightB = mesh.vertices[0].y;
@@ -269,7 +268,7 @@ public class ModifyMesh : MonoBehaviour
 		float uvStepY = 1 / (float)numRow;
 		
 		Vector3 [] vertices = new Vector3[(numRow+1) * (numCol+1)];
-		Vector2 [] tt = new Vector2[(numRow+1) * (numCol+1)];
+		Vector2 [] uvs = new Vector2[(numRow+1) * (numCol+1)];
 		int verticeIndex = 0;
 		
 		for (int i = 0; i < numCol + 1; i++ ) {
@@ -279,52 +278,52 @@ public class ModifyMesh : MonoBehaviour
 					if(j == 0) {
 						vertices[verticeIndex] = mesh.vertices[0];
 						vertices[verticeIndex].z--;
-						tt[verticeIndex++] = mesh.uv[0];
+						uvs[verticeIndex++] = mesh.uv[0];
 						
 					} else if(j == numRow) {
 						vertices[verticeIndex] = mesh.vertices[1];
 						vertices[verticeIndex].z--;
-						tt[verticeIndex++] = mesh.uv[1];
+						uvs[verticeIndex++] = mesh.uv[1];
 						
 					} else {
 						float t2 = 0;
 
 						vertices[verticeIndex] = new Vector3(widthL, heightB + stepY * j + t2 * stepY, -1);
-						tt[verticeIndex++] = new Vector2(widthUpperL, heightUpperB + uvStepY * j + t2);
+						uvs[verticeIndex++] = new Vector2(widthUpperL, heightUpperB + uvStepY * j + t2);
 					}
 				} else if (i == numCol) {
 					if(j == 0) {
 						vertices[verticeIndex] = mesh.vertices[3];
 						vertices[verticeIndex].z--;
-						tt[verticeIndex++] = mesh.uv[3];
+						uvs[verticeIndex++] = mesh.uv[3];
 						
 					} else if(j == numRow) {
 						vertices[verticeIndex] = mesh.vertices[2];
 						vertices[verticeIndex].z--;
-						tt[verticeIndex++] = mesh.uv[2];					
+						uvs[verticeIndex++] = mesh.uv[2];					
 					} else {
 						float t2 = 0;
 
 						vertices[verticeIndex] = new Vector3(widthR, heightB + stepY * j + t2 * stepY, -1);
-						tt[verticeIndex++] = new Vector2(widthUpperR, heightUpperB + uvStepY * j + t2);
+						uvs[verticeIndex++] = new Vector2(widthUpperR, heightUpperB + uvStepY * j + t2);
 						
 					}
 				} else if (j == 0) {
 					float t1 = 0;
 									
 					vertices[verticeIndex] = new Vector3(widthL + stepX * i + t1 * stepX, heightB, -1);
-					tt[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1, heightUpperB );
+					uvs[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1, heightUpperB );
 				} else if (j == numRow) {
 					float t1 = 0;
 									
 					vertices[verticeIndex] = new Vector3(widthL + stepX * i + t1 * stepX, heightT,-1);
-					tt[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1, heightUpperT );	
+					uvs[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1, heightUpperT );	
 				} else {
 					float t1 = 0;
 					float t2 = 0;
 					
 					vertices[verticeIndex] = new Vector3(widthL + stepX * i + t1 * stepX, heightB + stepY * j + t2 * stepY, -1);
-					tt[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1, heightUpperB + uvStepY * j + t2);									
+					uvs[verticeIndex++] = new Vector2(widthUpperL + uvStepX * i + t1, heightUpperB + uvStepY * j + t2);									
 				}
 				
 				
@@ -339,8 +338,8 @@ public class ModifyMesh : MonoBehaviour
 						
 				GameObject rect = CreateRect.Create(
 					new Vector3[]{vertices[i*(numRow+1)+j], vertices[i*(numRow+1)+j+1], vertices[(i+1)*(numRow+1)+j+1], vertices[(i+1)*(numRow+1)+j]}, 
-					tt1, 
-					new Vector2[]{tt[i*(numRow+1)+j], tt[i*(numRow+1)+j+1], tt[(i+1)*(numRow+1)+j+1],tt[(i+1)*(numRow+1)+j]});
+					texture, 
+					new Vector2[]{uvs[i*(numRow+1)+j], uvs[i*(numRow+1)+j+1], uvs[(i+1)*(numRow+1)+j+1],uvs[(i+1)*(numRow+1)+j]});
 				createCell[cellIndex++] = rect.transform;
 			}	
 		}
@@ -357,7 +356,7 @@ public class ModifyMesh : MonoBehaviour
 	/// z is unchanged. The mesh must have at least one vertex. Example: bounds x -1..1 and y
 	/// -0.5..0.5 with LowerCenter move everything up by 0.5.
 	/// </summary>
-	public static void ChangePivotPoint(Mesh mesh, [Optional, DefaultParameterValue(TextAnchor.LowerCenter)]TextAnchor anchor)
+	public static void ChangePivotPoint(Mesh mesh, TextAnchor anchor = TextAnchor.LowerCenter)
 	{
 		Vector3 [] vec = mesh.vertices;
 		float disX = 0;
@@ -553,7 +552,7 @@ public class ModifyMesh : MonoBehaviour
 		t.localRotation = Quaternion.identity;
 	}
 	
-	public static Vector3 RotateAround(Vector3 point, Vector3 pivotoint, Vector3 eulerAngles)
+	public static Vector3 RotateAround(Vector3 point, Vector3 pivotPoint, Vector3 eulerAngles)
 	{
 		return new Vector3(0,0,0);
 	}
