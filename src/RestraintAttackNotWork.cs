@@ -16,15 +16,15 @@ public class RestraintAttackNotWork : NewEnemyAttribute
 	protected override void _Activate ()
 	{
 		_enemyInstance.DisplayBossIcon(IconIndex.ICON087);
-		SkillInstance.alterToEnemyDamageAfterDefenceEvent += _theFunction;
+		SkillInstance.alterToEnemyDamageAfterDefenceEvent += AlterToEnemyDamageAfterDefenceFunc;
 	}
 	
 	protected override void _DeActivate ()
 	{
-		SkillInstance.alterToEnemyDamageAfterDefenceEvent -= _theFunction;
+		SkillInstance.alterToEnemyDamageAfterDefenceEvent -= AlterToEnemyDamageAfterDefenceFunc;
 	}
 	
-	private void _theFunction(PlayerMonsterInstance attacker, ref float damage, ref float oldDamage, int element, EnemyInstance enemyInstance, bool isTesting = false, int attackType = -1)
+	private void AlterToEnemyDamageAfterDefenceFunc(PlayerMonsterInstance attacker, ref float damage, ref float oldDamage, int element, EnemyInstance enemyInstance, bool isTesting = false, int attackType = -1)
 	{
 		// With no enemy the attribute deactivates itself.
 		if (_enemyInstance == null) 

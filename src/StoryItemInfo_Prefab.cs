@@ -202,8 +202,7 @@ public class StoryItemInfo_Prefab : MonoBehaviour {
         age_time_TC.textmesh.color = new Color(age_time_TC.textmesh.color.r, age_time_TC.textmesh.color.g, age_time_TC.textmesh.color.b,alpha);
         title_TC.textmesh.color = new Color(title_TC.textmesh.color.r, title_TC.textmesh.color.g, title_TC.textmesh.color.b,alpha);
         title_btn_sprite.color = new Color(1, 1, 1, alpha);
-        tk2dSprite isgood = line_GO.GetComponent<tk2dSprite>();
-        isgood.color = new Color(1, 1, 1, alpha);
+        line_GO.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, alpha);
         foreach (GameObject line in lines) line.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, alpha);
 	    bot_line_sprite.color = new Color(1, 1, 1, alpha);
         if(isShowing){

@@ -469,7 +469,6 @@ public class WeakenGemEA : NewEnemyAttribute
 
     bool IsGemMatch(PuzzleGem gem)
     {
-        bool flag = false;
         // -3 matches any element on the team, and null team slots are skipped. -1 matches every
         // gem. Any other value needs an exact element.
         if (_element == -3)
@@ -484,12 +483,7 @@ public class WeakenGemEA : NewEnemyAttribute
             }
             return tElements.Contains(gem.element);
         }
-        if (_element == -1 || gem.element == _element)
-        {
-            flag = true;
-        }
-
-        return flag;
+        return _element == -1 || gem.element == _element;
     }
 
     void CreateBomb(int randSequence = 1, bool createAtStart = false, int index = -1)
@@ -583,7 +577,7 @@ public class WeakenGemEA : NewEnemyAttribute
 
         allGemStatus.Add(newStatus);
         // The particle is destroyed after 1 second.
-        Object.Destroy((GameObject.Instantiate(AssetBank.changeElementParticleGO, puzzleGems[rand].GetAppendIconT(0).position - new Vector3(0, 0, 1), Quaternion.identity) as GameObject), 1f);
+        Object.Destroy(GameObject.Instantiate(AssetBank.changeElementParticleGO, puzzleGems[rand].GetAppendIconT(0).position - new Vector3(0, 0, 1), Quaternion.identity), 1f);
     }
 
     /// <summary>
